@@ -348,10 +348,10 @@ public class Player : MonoBehaviour
         float count = 1f;
         while (count >= 0)
         {
+            count -= Time.deltaTime;
             StartScreen.color = new Color(StartScreen.color.r, StartScreen.color.g, StartScreen.color.b, count);
             StartScreenText.color = new Color(StartScreenText.color.r, StartScreenText.color.g, StartScreenText.color.b, count);
             yield return null;
-            count -= Time.deltaTime;
         }
     }
 
