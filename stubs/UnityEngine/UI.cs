@@ -18,7 +18,7 @@ namespace UnityEngine.UI
     {
     }
 
-    // typed keys go to the one that the event system has selected (Input.SetFrame)
+    // typed keys go to the one that the event system has selected (Application.RunFrame)
     public class InputField : Behaviour
     {
         public string text = "";

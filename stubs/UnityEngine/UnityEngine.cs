@@ -259,24 +259,20 @@ namespace UnityEngine
         static Vector2 mouse;
 
         public static bool anyKeyDown { get; private set; }
+        public static string inputString { get; private set; } = "";
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !heldBefore.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !held.Contains(key) && heldBefore.Contains(key);
         public static float GetAxis(string axisName) => axisName == "Mouse X" ? mouse.x : axisName == "Mouse Y" ? mouse.y : 0f;
 
-        // the host sets this frame's input: the keys held, the character typed into the selected
-        // input field, and how far the mouse moved
+        // the host sets this frame's input: the keys held, the character typed, and how far the mouse moved
         public static void SetFrame(char? typed, Vector2 mouseMove, params KeyCode[] keys)
         {
             heldBefore = held;
             held = new HashSet<KeyCode>(keys);
             mouse = mouseMove;
+            inputString = typed?.ToString() ?? "";
             anyKeyDown = typed != null || held.Except(heldBefore).Any();
-            UI.InputField field = EventSystems.EventSystem.current?.currentSelectedGameObject?.GetComponent<UI.InputField>();
-            if (typed != null && field != null)
-            {
-                field.text += typed;
-            }
         }
     }
 
@@ -345,6 +341,12 @@ namespace UnityEngine
             {
                 script.started = true;
                 Call(script, "Start");
+            }
+            // the event system types this frame's character into the selected input field
+            UI.InputField field = EventSystems.EventSystem.current?.currentSelectedGameObject?.GetComponent<UI.InputField>();
+            if (field != null)
+            {
+                field.text += Input.inputString;
             }
             foreach (MonoBehaviour script in scripts)
             {
