@@ -22,12 +22,14 @@ new Thread(() =>
 
 Dictionary<Graphic, string> seen = new Dictionary<Graphic, string>();
 Stopwatch clock = Stopwatch.StartNew();
-while (Application.isPlaying && !(lines.IsCompleted && Keyboard.Idle))
+for (bool played = false; Application.isPlaying && !played;)
 {
     if (Keyboard.Idle && lines.TryTake(out string typed))
     {
         Keyboard.Type(typed);
     }
+    // once input has ended and all of it has been played, this last frame shows what the last key did
+    played = Keyboard.Idle && lines.IsCompleted;
     Keyboard.NextFrame();
     Thread.Sleep(33);
     Application.RunFrame((float)clock.Elapsed.TotalSeconds);

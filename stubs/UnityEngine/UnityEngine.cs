@@ -250,7 +250,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Space, Return, KeypadEnter, UpArrow, Escape, Tab
+        Space, Return, KeypadEnter, UpArrow, Escape, Tab
     }
 
     public static class Input
