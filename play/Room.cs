@@ -35,7 +35,7 @@ public static class Room
         end.text = "You found the gun.";
         end.color = new Color(1, 1, 1, 0);
 
-        // outside, behind the player: the door turns on its hinge, 2 to the left of its middle
+        // outside, behind the player: the door turns on its hinge, 2 to the side of its middle
         frontDoor door = Thing<frontDoor>("FRONT DOOR", new Vector3(-2, 1.6f, -6), 0.5f);
         door.thingName = "door";
         door.GetComponent<Collider>().center = new Vector3(2, 0, 0);
@@ -47,7 +47,7 @@ public static class Room
         doorKey.thingName = "key";
         Set(doorKey, "door", door);
 
-        // inside, ahead of the spot: the TV on the drawer; the paper to the right; the cabinet to the left
+        // inside, ahead of the spot: the TV on the drawer; the paper to the left; the cabinet to the right
         Thing<TV>("TV", new Vector3(0, 1.6f, -35), 0.3f).channel = Hidden("channel");
         Set(Thing<drawer>("DRAWER", new Vector3(0, 0, -35), 0.3f), "moveable_Drawer", Child("moveable_Drawer", null, new Vector3(0, 0, -35)).gameObject);
         paper note = Thing<paper>("PAPER", new Vector3(5, 1.6f, -30), 0.3f, true);
