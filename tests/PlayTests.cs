@@ -182,14 +182,11 @@ public class PlayTests
     [Fact]
     public void EnterMovesIntoALocationAndRefusesTheRest()
     {
-        Play("{MOUSE 36 0}");
-        Play("GO IN");
-        Assert.Equal("Please don't enter the FRONT DOOR", Seen("output"));
-        TakeKey();
-        Play("USE KEY", 2.5f);
-        Play("ENTER");
+        Inside();
         Assert.Equal(-30, player.transform.position.z);
         Assert.Equal("TV", Seen("highlighted"));
+        Play("GO IN");
+        Assert.Equal("Please don't enter the TV", Seen("output"));
     }
 
     [Fact]
