@@ -256,16 +256,20 @@ public class Player : MonoBehaviour
             {
                 inventory[inventoryItem].GetComponent<thing>().ACTIVATE(ref output, false, null, inputtext, selectedObject);
             }
-            else
+            else if (selected != null)
             {
                 selected.ACTIVATE(ref output, false, null, inputtext, selectedObject);
+            }
+            else
+            {
+                output.text = "You need something to actually activate!";
             }
             
         }
         else if (FIND_TEXT(inputtext, 3))//Take
         {
            //if the object is kn the inventory, or if the object is alread in the user's inventory, the user cannot take it again
-            if (!selected.isLocation && selected.inventoryItem)
+            if (selected != null && !selected.isLocation && selected.inventoryItem)
             {
                 if(inInventoryTalk) 
                 {
@@ -296,7 +300,11 @@ public class Player : MonoBehaviour
         }
         else if (FIND_TEXT(inputtext, 4)) //Enter - actual enter, enter room
         {
-            if (selected.isLocation)
+            if (selected == null)
+            {
+                output.text = "You need something to actually enter!";
+            }
+            else if (selected.isLocation)
             {
                 gameObject.transform.position = selected.playerSpot.position; //automatically goes into the new room
             }
@@ -311,9 +319,13 @@ public class Player : MonoBehaviour
             {
                 output.text = "Wow! You use the force of " + inventory[inventoryItem].name + " against the " + selected.name + ".";
             }
-            else 
+            else if (selected != null)
             {
                 output.text = "With your disgusing tendril fist, you violently thud against the " + selected.name + ".";
+            }
+            else
+            {
+                output.text = "You need something to actually strike!";
             }
            
         }
@@ -323,11 +335,15 @@ public class Player : MonoBehaviour
             {
                 output.text = inventory[inventoryItem].GetComponent<thing>().taste;
             }
-            else
+            else if (selected != null)
             {
                 output.text = selected.taste;
             }   
-            if (selectedObject.name.Contains("GUN"))
+            else
+            {
+                output.text = "You need something to actually taste!";
+            }
+            if (selectedObject != null && selectedObject.name.Contains("GUN"))
             {
                 win = true;
             }
@@ -380,7 +396,7 @@ public class Player : MonoBehaviour
     {
         for (int i = 0; i < library[word].Length; i++)
         {
-            if (inputtext.Contains(library[word][i]))
+            if (Array.IndexOf(inputtext.Split(' '), library[word][i]) > -1)
             {
                 return true;
             }

@@ -16,7 +16,7 @@ public class welcomeMat : thing
     private void Update()
     {
         //if the mat can move, it moves it to the final place, somewhere not in the front door.
-        if (transform.position.z != finalPlace.z && move)
+        if (transform.position.z < finalPlace.z && move)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + 0.25f);
         }

@@ -140,10 +140,8 @@ public class PlayTests
     }
 
     [Fact]
-    public void InspectTheThingInViewOrACarriedItemOrNothing()
+    public void InspectTheThingInViewOrACarriedItem()
     {
-        Play("LOOK");
-        Assert.Equal("You need something to actually inspect!", Seen("output"));
         Play("{MOUSE 36 0}");
         TakeKey();
         Play("{MOUSE 36 -3}");
@@ -151,6 +149,18 @@ public class PlayTests
         Assert.Equal("This was the mat where you found a key underneath.", Seen("output"));
         Play("INSPECT KEY");
         Assert.Equal("This thing should have a description.", Seen("output"));
+    }
+
+    [Fact]
+    public void CommandsOnAThingSayWhenNothingHasBeenInView()
+    {
+        foreach (string command in new[] { "INSPECT", "ACTIVATE", "ENTER", "STRIKE", "TASTE" })
+        {
+            Play(command);
+            Assert.Equal("You need something to actually " + command.ToLower() + "!", Seen("output"));
+        }
+        Play("TAKE");
+        Assert.Equal("You cannot take this. Please don't. It's so dumb.", Seen("output"));
     }
 
     [Fact]
@@ -218,11 +228,14 @@ public class PlayTests
     [Fact]
     public void WelcomeMatSlidesAwayFromTheKeyAndItsTextsChange()
     {
+        // from here quarter steps don't add up to exactly 10 more
+        Find<Transform>("WELCOME MAT").position = new Vector3(0, 0, -1.999f);
         Play("{MOUSE 36 0}");
         Play("{MOUSE 0 -6}");
         Assert.Equal("WELCOME MAT", Seen("highlighted"));
         Play("MOVE", 2);
         Assert.Equal("KEY", Seen("highlighted"));
+        Assert.InRange(Find<Transform>("WELCOME MAT").position.z, 8, 8.5f);
         Play("{MOUSE 36 3}");
         Play("MOVE");
         Assert.Equal("You don't need to shift the mat anymore, since you found what you need.", Seen("output"));
@@ -282,11 +295,14 @@ public class PlayTests
     }
 
     [Fact]
-    public void FirstCommandWordInTheLibraryWins()
+    public void FirstCommandWordInTheLibraryWinsAndOnlyWholeWordsCount()
     {
-        Play("{MOUSE 36 0}");
+        Inside();
+        Play("{MOUSE 18 0}");
         Play("TAKE A LOOK");
         Assert.Equal("This thing should have a description.", Seen("output"));
+        Play("TASTE CABINET");
+        Assert.Equal("It tastes bland because you never gave this a taste", Seen("output"));
     }
 
     [Fact]
