@@ -5,7 +5,7 @@ public class TV : thing
 {
     [SerializeField]
     public GameObject channel;
-    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
     /*
         if the user activates the tv
@@ -17,7 +17,7 @@ public class TV : thing
             if the user asks for channel 97,
             then the secret channel is made visible
         */
-        if (outputText.Contains("97")) {
+        if (input.Contains("97")) {
             output.text = "The TV flickers on with a slow and painful struggle. It shows a concerning number: 1372. You wish you've never seen it.";
             channel.SetActive(true);
         }

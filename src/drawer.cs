@@ -26,7 +26,7 @@ public class drawer : thing
             moveable_Drawer.transform.position = new Vector3(moveable_Drawer.transform.position.x + 0.1f, moveable_Drawer.transform.position.y, moveable_Drawer.transform.position.z);
         }
     }
-    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
         //if activated - open the drawer
         move = true;

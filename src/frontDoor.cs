@@ -28,7 +28,7 @@ public class frontDoor : thing
             }
         }
     }
-    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
         /*
             if the user is trying to use with an item and the item is named "key"

@@ -5,7 +5,7 @@ public class key : thing
     //reference to the thing that this key can unlock
     [SerializeField]
     private frontDoor door;
-    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
         /*
             if the selected object is named "door"

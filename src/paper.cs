@@ -6,7 +6,7 @@ public class paper : thing
     //reference to the new form of the paper - where it's unwrinkled
     [SerializeField]
     public GameObject unwrinkledPaper;
-    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
         /*
             if the item isn't in the user's inventory (the user can't unwrinkle something they don't have)
@@ -20,7 +20,7 @@ public class paper : thing
         output.text = activation;
     }
 
-    public override void INSPECT(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public override void INSPECT(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
         //if the player asks `to look at the item, agian, the item is shown
         output.text = description;

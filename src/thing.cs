@@ -14,12 +14,12 @@ public class thing : MonoBehaviour
     public string description = "This thing should have a description.";
     public string taste = "It tastes bland because you never gave this a taste";
 
-    public virtual void ACTIVATE(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public virtual void ACTIVATE(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
         output.text = activation;
     }
 
-    public virtual void INSPECT(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public virtual void INSPECT(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
         output.text = description;
     }

@@ -21,7 +21,7 @@ public class welcomeMat : thing
             transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + 0.25f);
         }
     }
-    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string outputText, GameObject selectedObject)
+    public override void ACTIVATE(ref Text output, bool useWithItem, thing item, string input, GameObject selectedObject)
     {
         //if the user asks the mat to be interacted with, the mat can move.
         move = true;
