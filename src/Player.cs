@@ -392,11 +392,11 @@ public class Player : MonoBehaviour
         }
     }
 
-    private bool FIND_TEXT(string inputtext, int word)
+    private bool FIND_TEXT(string inputtext, int command)
     {
-        for (int i = 0; i < library[word].Length; i++)
+        for (int i = 0; i < library[command].Length; i++)
         {
-            if (Array.IndexOf(inputtext.Split(' '), library[word][i]) > -1)
+            if (Array.IndexOf(inputtext.Split(' '), library[command][i]) > -1)
             {
                 return true;
             }
@@ -430,14 +430,14 @@ public class Player : MonoBehaviour
         {
             for (int i = 0; i < inventorySpace; i++)
             {
-                GameObject thing = inventory[i];
-                if (thing.name.Contains(currentWord))
+                GameObject item = inventory[i];
+                if (item.name.Contains(currentWord))
                 {
-                    print("Yes! It contains " + thing);
+                    print("Yes! It contains " + item);
                     int index = playerInput.text.ToUpper().LastIndexOf(currentWord);
                     if (index > -1)
                     {
-                        returnWord = playerInput.text.Remove(index, currentWord.Length).Insert(index, thing.name);
+                        returnWord = playerInput.text.Remove(index, currentWord.Length).Insert(index, item.name);
                     }
                     return returnWord;
                 }
