@@ -230,7 +230,7 @@ public class Player : MonoBehaviour
             }
             else if(selectedObject != null)
             {
-                selected.INSPECT(ref output, withItem, selected.GetComponent<thing>(), inputtext, selectedObject);
+                selected.INSPECT(ref output, withItem, selected, inputtext, selectedObject);
             }
             else
             {
