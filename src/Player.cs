@@ -51,17 +51,17 @@ public class Player : MonoBehaviour
 
     private bool win;
     private bool endGame;
-    private string[][] library = new string[9][]
+    private string[][] library = new string[][]
     {
-        new string[1] {"HELP"},
-        new string[9] {"INSPECT","LOOK","INVESTIGATE","DESCRIBE","READ","CHECK","SCAN","EXAMINE","SEARCH"},
-        new string[15] {"ACTIVATE","INTERACT","TRIGGER","TURN","USE","SET","TURN","PUT","MOVE","PUSH","OPEN","START","SWITCH","CHANGE","UNLOCK"},
-        new string[5] {"TAKE","STEAL","GRAB","NAB","LIFT"},
-        new string[4] {"ENTER","GO","IN","WALK"},
-        new string[18] {"BASH","STRIKE","HIT","BREAK","BAT","KNOCK","NAIL","POP","SMACK","WACK","CLOBBER","CLUB","CUDGEL","PELT","POUND","SWAT","THUMP","THWACK"},
-        new string[5] {"TASTE","BITE","SAMPLE","TEST","EAT"},
-        new string[4] {"JAZZERCISE","DANCE","GROOVE","SWAG"},
-        new string[4] {"JAZZERCISE","DANCE","GROOVE","SWAG"},
+        new string[] {"HELP"},
+        new string[] {"INSPECT","LOOK","INVESTIGATE","DESCRIBE","READ","CHECK","SCAN","EXAMINE","SEARCH"},
+        new string[] {"ACTIVATE","INTERACT","TRIGGER","TURN","USE","SET","TURN","PUT","MOVE","PUSH","OPEN","START","SWITCH","CHANGE","UNLOCK"},
+        new string[] {"TAKE","STEAL","GRAB","NAB","LIFT"},
+        new string[] {"ENTER","GO","IN","WALK"},
+        new string[] {"BASH","STRIKE","HIT","BREAK","BAT","KNOCK","NAIL","POP","SMACK","WACK","CLOBBER","CLUB","CUDGEL","PELT","POUND","SWAT","THUMP","THWACK"},
+        new string[] {"TASTE","BITE","SAMPLE","TEST","EAT"},
+        new string[] {"JAZZERCISE","DANCE","GROOVE","SWAG"},
+        new string[] {"JAZZERCISE","DANCE","GROOVE","SWAG"},
     };
 
     [SerializeField]
