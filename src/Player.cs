@@ -394,9 +394,10 @@ public class Player : MonoBehaviour
 
     private bool FIND_TEXT(string inputtext, int command)
     {
+        string[] words = inputtext.Split(' ');
         for (int i = 0; i < library[command].Length; i++)
         {
-            if (Array.IndexOf(inputtext.Split(' '), library[command][i]) > -1)
+            if (Array.IndexOf(words, library[command][i]) > -1)
             {
                 return true;
             }
